@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 public class ChangeToMainRoom : MonoBehaviour
 {
     private void SwitchScene() {
-            SceneManager.LoadScene(1);
+            SceneManager.LoadScene(0);
         }
 
 }

@@ -158,7 +158,7 @@ public class DialogManager : MonoBehaviour
             }
             gameOver = checkIfGameLost(wrongAnswersCounter);
         } else if(stage == 3) {
-            monsterText.text = choiceOneAnswerOne;
+            monsterText.text = choiceThreeAnswerOne;
             if(choiceThreeOptionOneisWrong == true) {
                 wrongAnswersCounter += 1;
                 optionOneButton.gameObject.SetActive(false);
@@ -180,7 +180,7 @@ public class DialogManager : MonoBehaviour
     public void ButtonTwoTask() {
         if(stage == 1) {
             monsterText.text = choiceOneAnswerTwo;
-            if(choiceTwoOptionTwoisWrong == true) {
+            if(choiceOneOptionTwoisWrong == true) {
                 wrongAnswersCounter += 1;
                 optionOneButton.gameObject.SetActive(false);
                 optionTwoButton.gameObject.SetActive(false);
@@ -197,7 +197,7 @@ public class DialogManager : MonoBehaviour
             gameOver = checkIfGameLost(wrongAnswersCounter);
         } else if(stage == 2) {
             monsterText.text = choiceTwoAnswerTwo;
-             if(choiceThreeOptionTwoisWrong == true) {
+             if(choiceTwoOptionTwoisWrong == true) {
                 wrongAnswersCounter += 1;
                 optionOneButton.gameObject.SetActive(false);
                 optionTwoButton.gameObject.SetActive(false);
@@ -213,7 +213,7 @@ public class DialogManager : MonoBehaviour
             }
             gameOver = checkIfGameLost(wrongAnswersCounter);
         } else if(stage == 3) {
-            monsterText.text = choiceTwoAnswerThree;
+            monsterText.text = choiceThreeAnswerTwo;
             if(choiceThreeOptionTwoisWrong == true) {
                 wrongAnswersCounter += 1;
                 optionOneButton.gameObject.SetActive(false);
@@ -234,7 +234,7 @@ public class DialogManager : MonoBehaviour
     
     public void ButtonThreeTask() {
        if(stage == 1) {
-            monsterText.text = choiceThreeAnswerOne;
+            monsterText.text = choiceOneAnswerThree;
             if(choiceOneOptionThreeisWrong == true) {
                 wrongAnswersCounter +=1;
                 optionOneButton.gameObject.SetActive(false);
@@ -251,7 +251,7 @@ public class DialogManager : MonoBehaviour
             }
             gameOver = checkIfGameLost(wrongAnswersCounter);
        } else if(stage == 2) {
-            monsterText.text = choiceThreeAnswerTwo;
+            monsterText.text = choiceTwoAnswerThree;
             if(choiceTwoOptionThreeisWrong == true) {
                 wrongAnswersCounter += 1;
                 optionOneButton.gameObject.SetActive(false);
