@@ -71,8 +71,8 @@ namespace UnityEngine
         public GameObject gameObject => this;
         internal GameObject parent => transform.parent?.gameObject;
         internal override bool Dead => destroyed || parent is not null && parent.Dead;
-        internal bool Kept => kept || parent != null && parent.Kept;
-        public bool activeInHierarchy => activeSelf && (parent == null || parent.activeInHierarchy);
+        internal bool Kept => kept || parent is not null && parent.Kept;
+        public bool activeInHierarchy => activeSelf && (parent is null || parent.activeInHierarchy);
 
         public void SetActive(bool value) {
             activeSelf = value;
@@ -242,7 +242,7 @@ namespace UnityEngine
         public static Vector3 mousePosition;
 
         public static bool GetKeyDown(KeyCode key) {
-            return key != KeyCode.None && key == keyDown;
+            return key == keyDown;
         }
 
         public static bool GetMouseButtonDown(int button) {

@@ -29,14 +29,14 @@ public class GameTests
         return output.ToString();
     }
 
-    // From a scene with Hacks: a debug key to the monster, then Continue and an option for each question.
-    private static string[] Fight(string key, params int[] options) {
-        return options.SelectMany(option => new[] { "press Continue", "press Option" + option }).Prepend("key " + key).ToArray();
+    // A command that brings the monster, then Continue and an option for each question.
+    private static string[] Fight(string first, params int[] options) {
+        return options.SelectMany(option => new[] { "press Continue", "press Option" + option }).Prepend(first).ToArray();
     }
 
     // From the main room: a click on the place, a won dialog and its win scene, back in the main room.
     private static string[] Win(string click) {
-        return Fight("None", 2, 1, 1).Skip(1).Prepend("wait").Prepend(click).Append("press Continue").Append("wait 5").ToArray();
+        return Fight("wait", 2, 1, 1).Prepend(click).Append("press Continue").Append("wait 5").ToArray();
     }
 
     [Fact]
@@ -69,7 +69,7 @@ public class GameTests
     [Fact]
     public void EachOptionShowsItsOwnAnswerAndOneWrongAnswerStillWins() {
         for (int option = 1; option <= 3; option++) {
-            string log = Play(Fight("Alpha1", option, option, option).Append("press Continue").ToArray());
+            string log = Play(Fight("key Alpha1", option, option, option).Append("press Continue").ToArray());
             for (int question = 1; question <= 3; question++) {
                 Assert.Contains("MonsterText: Answer " + question + "." + option, log);
             }
@@ -80,19 +80,19 @@ public class GameTests
 
     [Fact]
     public void ASecondWrongAnswerInAnyQuestionLoadsThatMonstersLoseScene() {
-        Play(Fight("Alpha1", 1, 2));
+        Play(Fight("key Alpha1", 1, 2));
         Assert.Equal(4, Scene);
         Host.NewGame();
-        Play(Fight("Alpha2", 1, 1, 3));
+        Play(Fight("key Alpha2", 1, 1, 3));
         Assert.Equal(5, Scene);
         Host.NewGame();
-        Play(Fight("Alpha3", 2, 2, 3));
+        Play(Fight("key Alpha3", 2, 2, 3));
         Assert.Equal(6, Scene);
     }
 
     [Fact]
     public void TheLoseMenuWaitsForTheJumpScare() {
-        string screen = Play(Fight("Alpha1", 1, 2).Append("key R").ToArray());
+        string screen = Play(Fight("key Alpha1", 1, 2).Append("key R").ToArray());
         Assert.Equal(4, Scene);
         Assert.Contains("LoseText", screen);
         Assert.DoesNotContain("[Restart]", screen);
@@ -134,11 +134,11 @@ public class GameTests
 
     [Fact]
     public void AWinSceneEndsInTheMainRoomOrSkipsToIt() {
-        Play(Fight("Alpha1", 2, 1, 1).Append("press Continue").Append("wait 4").ToArray());
+        Play(Fight("key Alpha1", 2, 1, 1).Append("press Continue").Append("wait 4").ToArray());
         Assert.Equal(7, Scene);
         Play("wait");
         Assert.Equal(0, Scene);
-        Play(Fight("Alpha2", 2, 1, 1).Append("press Continue").Append("press Skip").ToArray());
+        Play(Fight("key Alpha2", 2, 1, 1).Append("press Continue").Append("press Skip").ToArray());
         Assert.Equal(0, Scene);
     }
 
