@@ -103,17 +103,12 @@ public static class Host
         dialog.optionContinueImage = Make("DialogBox").AddComponent<Image>();
         dialog.monsterText = Text("MonsterText", "The " + monster + " is waiting.");
         dialog.continueButton = MakeButton("Continue", "Continue");
-        dialog.optionOneButton = MakeButton("Option1", "", false);
-        dialog.optionTwoButton = MakeButton("Option2", "", false);
-        dialog.optionThreeButton = MakeButton("Option3", "", false);
-        dialog.optionOneImage = dialog.optionOneButton.GetComponent<Image>();
-        dialog.optionTwoImage = dialog.optionTwoButton.GetComponent<Image>();
-        dialog.optionThreeImage = dialog.optionThreeButton.GetComponent<Image>();
-        dialog.optionOne = dialog.optionOneButton.GetComponent<TextMeshProUGUI>();
-        dialog.optionTwo = dialog.optionTwoButton.GetComponent<TextMeshProUGUI>();
-        dialog.optionThree = dialog.optionThreeButton.GetComponent<TextMeshProUGUI>();
         // Question q's wrong option is option q.
         for (int q = 0; q < 3; q++) {
+            Button button = MakeButton("Option" + (q + 1), "", false);
+            Set(dialog, "option" + numbers[q] + "Button", button);
+            Set(dialog, "option" + numbers[q] + "Image", button.GetComponent<Image>());
+            Set(dialog, "option" + numbers[q], button.GetComponent<TextMeshProUGUI>());
             Set(dialog, "choice" + numbers[q] + "MonsterText", "The " + monster + " asks question " + (q + 1) + ".");
             for (int o = 0; o < 3; o++) {
                 string option = "choice" + numbers[q] + "Option" + numbers[o];
