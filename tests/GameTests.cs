@@ -68,6 +68,9 @@ public class GameTests
 
     [Fact]
     public void EachOptionShowsItsOwnAnswerAndOneWrongAnswerStillWins() {
+        // Question three offers only its options: Continue can't pass it unanswered.
+        Assert.Contains("No active button Continue", Play(Fight("key Alpha1", 2, 1).Append("press Continue").Append("press Continue").ToArray()));
+        Assert.Equal(1, Scene);
         for (int option = 1; option <= 3; option++) {
             string log = Play(Fight("key Alpha1", option, option, option).Append("press Continue").ToArray());
             for (int question = 1; question <= 3; question++) {

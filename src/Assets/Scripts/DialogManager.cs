@@ -322,7 +322,7 @@ public class DialogManager : MonoBehaviour
             optionOne.text = choiceThreeOptionOne;
             optionTwo.text = choiceThreeOptionTwo;
             optionThree.text = choiceThreeOptionThree;
-            continueButton.gameObject.SetActive(true);
+            continueButton.gameObject.SetActive(false);
         } else if(stage == 4) {
             optionOne.gameObject.SetActive(false);
             optionTwo.gameObject.SetActive(false);
