@@ -334,13 +334,7 @@ public class DialogManager : MonoBehaviour
     }
 
     bool checkIfGameLost(int wrongAnswersCount) {
-        bool gameOverCheck;
-        if(wrongAnswersCount >= 2) {
-            gameOverCheck = true;
-        } else {
-            gameOverCheck = false;
-        }
-        return gameOverCheck;
+        return wrongAnswersCount >= 2;
     }
 
 
